@@ -44,7 +44,7 @@ namespace LivingDead
         {
             // Clamping happens before this frame's move is added, so after Update the player can
             // sit one step past the 100–1260 by 50–700 limits until the next call.
-            GamePadState padState = GamePad.GetState(playerOne);
+            GamePadState padState = GamePad.GetState(Screen.playerOne);
 
             //controlls the player position and stats
             if (Position.X >= 1260) { Position = new Vector2(1260, Position.Y); }

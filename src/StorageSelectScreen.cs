@@ -206,17 +206,6 @@ namespace LivingDead
 
                 else
                 {
-                    // With no file on the device, the stored record is reset to zeros, so the
-                    // bests just merged above are written as zeros.
-                    data = new SaveGameData();
-                    data.kills = 0;
-                    data.wave = 0;
-                    data.score = 0;
-
-                    data.Ckills = 0;
-                    data.Ctime = 0f;
-                    data.Cscore = 0;
-
                     Debug.WriteLine("Created a new file, because another did not exist.");
                 }
 
