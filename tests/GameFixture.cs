@@ -13,7 +13,7 @@ namespace LivingDead.Tests
     /// <summary>
     /// One Game1 for the whole run (a second Game in one process crashes in Mesa here), started
     /// as Program.Main starts it, on a thread of its own, with the stand-in pad attached. Tests
-    /// run their steps on the game's thread between two updates.
+    /// run their steps on the game's thread between two frames.
     /// </summary>
     public sealed class GameFixture : IDisposable
     {
@@ -59,7 +59,7 @@ namespace LivingDead.Tests
         }
 
         /// <summary>
-        /// Runs read on the game's thread after the next update and returns what it gave.
+        /// Runs read on the game's thread after the next frame and returns what it gave.
         /// </summary>
         public T On<T>(Func<T> read)
         {
@@ -133,7 +133,11 @@ namespace LivingDead.Tests
             }
         }
 
-        private sealed class Stepper : GameComponent
+        /// <summary>
+        /// Runs the steps at the end of a frame's draw: once a frame, after the frame's updates
+        /// (one update can run twice in a frame that catches up, with the pad read only once).
+        /// </summary>
+        private sealed class Stepper : DrawableGameComponent
         {
             private readonly ConcurrentQueue<Action> steps;
 
@@ -142,7 +146,7 @@ namespace LivingDead.Tests
                 this.steps = steps;
             }
 
-            public override void Update(GameTime gameTime)
+            public override void Draw(GameTime gameTime)
             {
                 Action step;
                 while (steps.TryDequeue(out step))

@@ -254,6 +254,13 @@ namespace LivingDead.Tests
             (int score, int kills) = g.On(() => (game.mainLevelScreen.score, game.mainLevelScreen.kills));
             LeaveToTitle(game.mainLevelScreen);
 
+            // The first save on the device writes this game's numbers.
+            Choose(3);
+            g.Frames(2);
+            HighScoreScreen.SaveGameData shown = g.On(() => GameFixture.Field<HighScoreScreen.SaveGameData>(scores, "data"));
+            Assert.Equal((score, 1, kills), (shown.score, shown.wave, shown.kills));
+            g.Tap(Button.B);
+
             Choose(2);
             g.Tap(Button.A);
             g.Do(() => game.carnageModeScreen.timeLeft = 0.05f);
@@ -261,7 +268,7 @@ namespace LivingDead.Tests
 
             Choose(3);
             g.Frames(2);
-            HighScoreScreen.SaveGameData shown = g.On(() => GameFixture.Field<HighScoreScreen.SaveGameData>(scores, "data"));
+            shown = g.On(() => GameFixture.Field<HighScoreScreen.SaveGameData>(scores, "data"));
             Assert.Equal((score, 1, kills), (shown.score, shown.wave, shown.kills));
             Assert.Equal((100000, 0), (shown.Cscore, shown.Ckills));
             Assert.InRange(shown.Ctime, 119.9f, 120f);
@@ -363,12 +370,13 @@ namespace LivingDead.Tests
         {
             MainLevelScreen level = game.mainLevelScreen;
             EnterSurvival();
-            g.Pad.Stick(false, 0, 1);
+            // The left stick pushed up turns the player to face up the screen.
+            g.Pad.Stick(true, 0, 1);
             g.Frames(20);
-            g.Pad.Stick(false, 0, 0);
+            g.Pad.Stick(true, 0, 0);
             g.Frames(2);
             float heading = g.On(() => GameFixture.Field<Player>(level, "player").Orientation);
-            Assert.Equal(MathHelper.PiOver2, -heading, 1);
+            Assert.Equal(-1, Math.Sin(heading), 2);
             g.Frames(10);
             Assert.Equal(heading, g.On(() => GameFixture.Field<Player>(level, "player").Orientation));
 
