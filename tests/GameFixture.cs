@@ -107,21 +107,11 @@ namespace LivingDead.Tests
         }
 
         /// <summary>
-        /// Reads or writes a private field of a screen, for state the game shows only on screen.
+        /// Reads a private field of a screen, for state the game shows only on screen.
         /// </summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)FieldOf(owner, name).GetValue(owner);
-        }
-
-        public static void SetField(object owner, string name, object value)
-        {
-            FieldOf(owner, name).SetValue(owner, value);
-        }
-
-        private static FieldInfo FieldOf(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         public void Dispose()
