@@ -32,11 +32,12 @@ namespace LivingDead
         //picks the zombie the turret watches
         public void checkClose(List<Zombie> zombies)
         {
-            // Ends holding the last zombie in the list; an empty list keeps the previous pick,
+            // Ends holding the nearest zombie in the list; an empty list keeps the previous pick,
             // which starts as null.
             for (int i = 0; i < zombies.Count; i++)
             {
-                closestZombie = zombies[i];
+                if (i == 0 || Vector2.Distance(Position, zombies[i].Position) < Vector2.Distance(Position, closestZombie.Position))
+                    closestZombie = zombies[i];
             }
         }
 

@@ -172,6 +172,8 @@ namespace LivingDead
             playerAnimation = new Animation();
             playerAniTexture = CMscreenContent.Load<Texture2D>("playerSpriteSheet");
             playerAnimation.Initialize(playerAniTexture, playerPosition, 0, playerAniWidth, playerAniHeight, playerFrames, playerFPS, 1f, true);
+            // The play field is 1280x720.
+            levelBoundary = new Rectangle(0, 0, 1280, 720);
             player = new Player(levelBoundary, playerAnimation);
             bloods = new List<Animation>();
             aiTurrets = new List<AITurret>();
@@ -222,8 +224,6 @@ namespace LivingDead
             playerBulletFireTime = TimeSpan.FromSeconds(0);
             AITBulletFireTime = TimeSpan.FromSeconds(0.05f);
             laserAITBulletFireTime = TimeSpan.FromSeconds(0.1f);
-            // The play field is 1280x720.
-            levelBoundary = new Rectangle(0, 0, 1280, 720);
             // This is the stick-repeat interval for moving up and down in the pause menu.
             changeTime = TimeSpan.FromSeconds(0.3f);   
             DchangeTime = TimeSpan.FromSeconds(0.3f);   
@@ -444,6 +444,7 @@ namespace LivingDead
                     if (zombies[i].health <= 0)
                     {
                         zombies.RemoveAt(i);
+                        i--;
                         score += 100;
                         kills++;
                     }
@@ -491,6 +492,7 @@ namespace LivingDead
                     if (bossZombies[i].health <= 0)
                     {
                         bossZombies.RemoveAt(i);
+                        i--;
                         score += 1000;
                     }
                 }
@@ -790,7 +792,7 @@ namespace LivingDead
         /// </summary>
         public void checkRegBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2),
+            if (regBullets[i].active && BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2),
                 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
             {
                 bloodRot = regBullets[i].rotation;
@@ -816,7 +818,7 @@ namespace LivingDead
 
         public void checkAITBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(AITBullets[i].Position.X - bulletTex.Width / 2, AITBullets[i].Position.Y - bulletTex.Height / 2),
+            if (AITBullets[i].active && BoundingCircle(new Vector2(AITBullets[i].Position.X - bulletTex.Width / 2, AITBullets[i].Position.Y - bulletTex.Height / 2),
                 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
             {
 
@@ -891,7 +893,7 @@ namespace LivingDead
 
         public void BZcheckRegBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2),
+            if (regBullets[i].active && BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2),
                 5, new Vector2(bossZombies[j].Position.X - bossZombieAnimation.FrameWidth / 2, bossZombies[j].Position.Y - bossZombieAnimation.FrameHeight / 2), bossZombieRadius))
             {
                 bloodRot = regBullets[i].rotation;
@@ -946,6 +948,7 @@ namespace LivingDead
                 if (bloods[i].Active == false)
                 {
                     bloods.RemoveAt(i);
+                    i--;
 
                 }
             }

@@ -128,7 +128,7 @@ namespace LivingDead
                     return;
                 }
 
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                 // SaveGameData field names must match the stored XML, so renaming one stops it
@@ -141,6 +141,8 @@ namespace LivingDead
             }
             catch (Exception exception)
             {
+                if (container != null)
+                    container.Dispose();
                 this.device = null;
 
                 System.Diagnostics.Debug.WriteLine("An error occured while loading: " + exception);

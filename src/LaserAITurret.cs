@@ -46,11 +46,12 @@ namespace LivingDead
 
         public void checkClose(List<Zombie> zombies)
         {
-            // Each pass overwrites the last, so this picks the last zombie in the list, not the
-            // nearest. On an empty list the previous target stays, or null on the first call.
+            // Picks the nearest zombie in the list. On an empty list the previous target stays,
+            // or null on the first call.
             for (int i = 0; i < zombies.Count; i++)
             {
-                closestZombie = zombies[i];
+                if (i == 0 || Vector2.Distance(Position, zombies[i].Position) < Vector2.Distance(Position, closestZombie.Position))
+                    closestZombie = zombies[i];
             }
         }
 

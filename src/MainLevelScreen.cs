@@ -189,6 +189,7 @@ namespace LivingDead
             playerAniTexture = MLscreenContent.Load<Texture2D>("playerSpriteSheet");
             playerAnimation.Initialize(playerAniTexture, playerPosition, 0, playerAniWidth, playerAniHeight, playerFrames, playerFPS, 1f, true);
 
+            levelBoundary = new Rectangle(0, 0, 1280, 720);
             player = new Player(levelBoundary, playerAnimation);
 
             bloods = new List<Animation>();
@@ -212,7 +213,7 @@ namespace LivingDead
             unl2Tex = MLscreenContent.Load<Texture2D>("unl2");
             unl3Tex = MLscreenContent.Load<Texture2D>("unl3");
             unl4Tex = MLscreenContent.Load<Texture2D>("unl4");
-            unl5Tex = MLscreenContent.Load<Texture2D>("unl1");
+            unl5Tex = MLscreenContent.Load<Texture2D>("unl5");
             unlFade = MLscreenContent.Load<Texture2D>("unlFade");
             waveTex = MLscreenContent.Load<Texture2D>("wave");
             killsTex = MLscreenContent.Load<Texture2D>("kills");
@@ -246,8 +247,6 @@ namespace LivingDead
             playerBulletFireTime = TimeSpan.FromSeconds(0);
             AITBulletFireTime = TimeSpan.FromSeconds(0.05);
             laserAITBulletFireTime = TimeSpan.FromSeconds(0.10);
-
-            levelBoundary = new Rectangle(0, 0, 1280, 720);
 
             changeTime = TimeSpan.FromSeconds(0.30);
             DchangeTime = TimeSpan.FromSeconds(0.30);
@@ -546,6 +545,7 @@ namespace LivingDead
                     if (zombies[i].health <= 0) //remove zombie if it has no health
                     {
                         zombies.RemoveAt(i);
+                        i--;
                         kills += 1;
                         score += 100;
                     }
@@ -596,6 +596,7 @@ namespace LivingDead
                     if (bossZombies[i].health <= 0) //remove zombie if it has no health
                     {
                         bossZombies.RemoveAt(i);
+                        i--;
                         kills += 1;
                         // A boss kill is worth 10000 points.
                         score += 10000;
@@ -921,7 +922,7 @@ namespace LivingDead
         /// </summary>
         public void checkRegBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
+            if (regBullets[i].active && BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
             {
                 bloodRot = regBullets[i].rotation;
                 addBlood(new Vector2(zombies[j].Position.X, zombies[j].Position.Y));
@@ -949,7 +950,7 @@ namespace LivingDead
         /// </summary>
         public void checkAITBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(AITBullets[i].Position.X - bulletTex.Width / 2, AITBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
+            if (AITBullets[i].active && BoundingCircle(new Vector2(AITBullets[i].Position.X - bulletTex.Width / 2, AITBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(zombies[j].Position.X - zombieAnimation.FrameWidth / 2, zombies[j].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius))
             {
                 bloodRot = AITBullets[i].rotation;
                 addBlood(new Vector2(zombies[j].Position.X, zombies[j].Position.Y));
@@ -1007,7 +1008,7 @@ namespace LivingDead
         }
         public void BZcheckRegBulletCollision(int j, int i)
         {
-            if (BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(bossZombies[j].Position.X - bossZombieAnimation.FrameWidth / 2, bossZombies[j].Position.Y - bossZombieAnimation.FrameHeight / 2), bossZombieRadius))
+            if (regBullets[i].active && BoundingCircle(new Vector2(regBullets[i].Position.X - bulletTex.Width / 2, regBullets[i].Position.Y - bulletTex.Height / 2), 5, new Vector2(bossZombies[j].Position.X - bossZombieAnimation.FrameWidth / 2, bossZombies[j].Position.Y - bossZombieAnimation.FrameHeight / 2), bossZombieRadius))
             {
                 bloodRot = regBullets[i].rotation;
                 addBlood(new Vector2(bossZombies[j].Position.X, bossZombies[j].Position.Y));
@@ -1051,6 +1052,7 @@ namespace LivingDead
                 if (bloods[i].Active == false)
                 {
                     bloods.RemoveAt(i);
+                    i--;
                 }
             }
         }

@@ -94,12 +94,13 @@ namespace LivingDead
                     GameSaveRequested = true;
                     try
                     {
-                        // If this throws, result keeps its old value and GameSaveRequested stays
-                        // true, so the completion check below still reads result.
+                        // If this throws, the request is dropped so the completion check below
+                        // never reads a result that was not made.
                         result = StorageDevice.BeginShowSelector(null, null);
                     }
                     catch (Exception e)
                     {
+                        GameSaveRequested = false;
                         device = null;
                         Debug.WriteLine("An error occured while loading: " + e);
                     }
@@ -288,11 +289,12 @@ namespace LivingDead
 
 
                 // Open the file.
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                 // Read the data from the file.
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                // Deserialize throws on damaged XML; the catch below then leaves data unchanged.
+                // Deserialize throws on damaged XML; the catch below then leaves data unchanged
+                // and disposes the container.
                 SaveGameData data1 = (SaveGameData)serializer.Deserialize(stream);
 
                 data = data1;
@@ -306,6 +308,8 @@ namespace LivingDead
             }
             catch (Exception e)
             {
+                if (container != null)
+                    container.Dispose();
                 device = null;
                 Debug.WriteLine("An error occured while loading: " + e);
             }

@@ -217,6 +217,24 @@ namespace LivingDead.Tests
             Guide.IsTrialMode = false;
             Choose(2);
             g.Tap(Button.A);
+
+            // Both triggers set down a turret, and each watches the zombie nearest to it.
+            g.Pad.Trigger(true, 1);
+            g.Pad.Trigger(false, 1);
+            g.Frames(2);
+            g.Pad.Trigger(true, 0);
+            g.Pad.Trigger(false, 0);
+            g.Do(() =>
+            {
+                List<Zombie> zombies = GameFixture.Field<List<Zombie>>(carnage, "zombies");
+                AITurret turret = GameFixture.Field<List<AITurret>>(carnage, "aiTurrets").Single();
+                LaserAITurret laser = GameFixture.Field<List<LaserAITurret>>(carnage, "laseraiTurrets").Single();
+                turret.checkClose(zombies);
+                laser.checkClose(zombies);
+                Assert.Same(zombies.OrderBy(z => Vector2.Distance(z.Position, turret.Position)).First(), GameFixture.Field<Zombie>(turret, "closestZombie"));
+                Assert.Same(zombies.OrderBy(z => Vector2.Distance(z.Position, laser.Position)).First(), GameFixture.Field<Zombie>(laser, "closestZombie"));
+            });
+
             g.Do(() => carnage.timeLeft = 0.05f);
             Assert.True(g.Until(() => carnage.score >= 100000, 10));
             Assert.True(g.On(() => GameFixture.Field<bool>(carnage, "won")));
