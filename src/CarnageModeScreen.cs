@@ -769,8 +769,7 @@ namespace LivingDead
             // The zombie centre is offset by half of zombieAnimation's frame, the animation of the
             // most recently spawned zombie. All zombie types share the 128x64 frame size, so the
             // offset is the same for every type.
-            bool col = BoundingCircle(new Vector2(zombies[i].Position.X - zombieAnimation.FrameWidth / 2, zombies[i].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius, player.Position, playerRadius);
-            if (col)
+            if (BoundingCircle(new Vector2(zombies[i].Position.X - zombieAnimation.FrameWidth / 2, zombies[i].Position.Y - zombieAnimation.FrameHeight / 2), zombieRadius, player.Position, playerRadius))
             {
                 // Damage is per frame of contact, taken from the zombie's own damage value set at
                 // spawn.
@@ -871,10 +870,8 @@ namespace LivingDead
         public void BZcheckHumanCollision(int i)
         {
 
-            bool col = BoundingCircle(new Vector2(bossZombies[i].Position.X - bossZombieAnimation.FrameWidth / 2,
-                bossZombies[i].Position.Y - bossZombieAnimation.FrameHeight / 2), bossZombieRadius, player.Position, playerRadius);
-
-            if (col)
+            if (BoundingCircle(new Vector2(bossZombies[i].Position.X - bossZombieAnimation.FrameWidth / 2,
+                bossZombies[i].Position.Y - bossZombieAnimation.FrameHeight / 2), bossZombieRadius, player.Position, playerRadius))
             {
                 player.health -= bossZombies[i].damage;
 
@@ -923,7 +920,6 @@ namespace LivingDead
         /// </summary>
         public void addBlood(Vector2 position)
         {
-            Random rand = new Random();
             Animation bloodAni = new Animation();
             Animation bloodAni2 = new Animation();
             Animation bloodAni3 = new Animation();
@@ -1193,7 +1189,7 @@ namespace LivingDead
         }
 
         /// <summary>
-        /// The type roll is 0..3. It picks both the sprite-sheet row (num × 64 pixels, the frame
+        /// The type roll is 0..3. It picks both the sprite-sheet row (type × 64 pixels, the frame
         /// height) and the stats: speed drops and health rises from 100 to 2000. Type 0 does not
         /// set damage and keeps the Zombie default.
         /// </summary>
@@ -1201,12 +1197,11 @@ namespace LivingDead
         {
             // The static shared Random is used so that zombies spawned in the same frame do not
             // all roll the same type.
-            Random rnd = spawnRandom;
-            int num = rnd.Next(1);
-            num = rnd.Next(4);
+            int type = spawnRandom.Next(1);
+            type = spawnRandom.Next(4);
             zombieAnimation = new Animation();
 
-            switch (num)
+            switch (type)
             {
 
                 case 0:
@@ -1225,7 +1220,7 @@ namespace LivingDead
 
             Zombie zombie = new Zombie(levelBoundary, player, zombieAnimation);
 
-            switch (num)
+            switch (type)
             {
 
                 case 0:

@@ -133,8 +133,7 @@ namespace LivingDead
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                 // SaveGameData field names must match the stored XML, so renaming one stops it
                 // loading from existing saves.
-                SaveGameData _data = (SaveGameData)serializer.Deserialize(stream);
-                data = _data;
+                data = (SaveGameData)serializer.Deserialize(stream);
 
                 stream.Close();
                 container.Dispose();

@@ -1290,18 +1290,17 @@ namespace LivingDead
         //spawn zombies
         public void spawnZombies()
         {
-            Random rand = zombieRandom;
-            int type = rand.Next(1);
+            int type = zombieRandom.Next(1);
             Zombie zom;
 
             if (waveNum >= 5)
-                type = rand.Next(2);
+                type = zombieRandom.Next(2);
 
             if (waveNum >= 10)
-                type = rand.Next(3);
+                type = zombieRandom.Next(3);
 
             if (waveNum >= 20)
-                type = rand.Next(4);
+                type = zombieRandom.Next(4);
 
             //randomize the zombie spawning and sprites
             zombieAnimation = new Animation();

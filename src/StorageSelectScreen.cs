@@ -295,9 +295,7 @@ namespace LivingDead
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                 // Deserialize throws on damaged XML; the catch below then leaves data unchanged
                 // and disposes the container.
-                SaveGameData data1 = (SaveGameData)serializer.Deserialize(stream);
-
-                data = data1;
+                data = (SaveGameData)serializer.Deserialize(stream);
 
                 stream.Close();
 
