@@ -721,7 +721,7 @@ namespace LivingDead
 
             //draw the black 'dead' texture
             spriteBatch.Draw(deadBlackTex, new Rectangle(0, 0, deadBlackTex.Width, deadBlackTex.Height),
-                    new Color(255, 255, 255, (int)MathHelper.Clamp(deadBlackValue, 0, 255)));
+                    new Color(255, 255, 255, MathHelper.Clamp(deadBlackValue, 0, 255)));
 
             if (dead == true)
             {

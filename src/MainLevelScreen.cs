@@ -834,7 +834,7 @@ namespace LivingDead
                 isUnlFading = false;
 
             if (isUnlFading)
-                spriteBatch.Draw(unlFade, new Vector2(407, 648), new Color(255, 255, 255, (int)MathHelper.Clamp(unlFadeValue, 0, 255)));
+                spriteBatch.Draw(unlFade, new Vector2(407, 648), new Color(255, 255, 255, MathHelper.Clamp(unlFadeValue, 0, 255)));
             //most of the text is displayed here
             for (int i = 0; i < (int)player.health / 10; i++)
                 spriteBatch.Draw(healthTex, new Vector2(491 + 30*i, 11), Color.White);
@@ -867,7 +867,7 @@ namespace LivingDead
 
             // This black layer is drawn every frame. Its alpha starts at 1, which makes it nearly
             // invisible, and only rises in die().
-            spriteBatch.Draw(deadBlackTex, new Rectangle(0, 0, deadBlackTex.Width, deadBlackTex.Height), new Color(255, 255, 255, (int)MathHelper.Clamp(deadBlackValue, 0, 255)));
+            spriteBatch.Draw(deadBlackTex, new Rectangle(0, 0, deadBlackTex.Width, deadBlackTex.Height), new Color(255, 255, 255, MathHelper.Clamp(deadBlackValue, 0, 255)));
 
             if (dead)
                 spriteBatch.Draw(drawYouDied, Vector2.Zero, Color.White);
