@@ -25,7 +25,7 @@ namespace LivingDead
         }
 
         /// <summary>
-        /// Rotates the ship a certain number of radians toward a certain position (facePosition).
+        /// Rotates the entity a certain number of radians toward a certain position (facePosition).
         /// </summary>
         /// <param name="facePosition">The position where the object should face towards.</param>
         /// <param name="turnSpeed">The rate (in radians) at which the object will turn.</param>
@@ -38,10 +38,10 @@ namespace LivingDead
             float yDifference = facePosition.Y - Entity.Position.Y;
 
             //Find out the angle of the target with trigonometry.
-            float bulletAngle = (float)Math.Atan2(yDifference, xDifference);
+            float targetAngle = (float)Math.Atan2(yDifference, xDifference);
 
             //Find out the angle we need to turn by to face the target
-            float turnAngle = WrapAngle(bulletAngle - Entity.Orientation);
+            float turnAngle = WrapAngle(targetAngle - Entity.Orientation);
 
             //Clamp to max speed
             turnAngle = MathHelper.Clamp(turnAngle, -turnSpeed, turnSpeed);

@@ -67,10 +67,10 @@ namespace LivingDead
                 CurrentBehavior.Update();
             }
 
-            Vector2 dx = new Vector2((float)Math.Cos(Orientation),
+            Vector2 forward = new Vector2((float)Math.Cos(Orientation),
                                              (float)Math.Sin(Orientation));
             // No elapsed-time scaling: at realSpeed 0.5 the boss moves half a pixel per Update.
-            Position = Position + dx * CurrentSpeed;
+            Position = Position + forward * CurrentSpeed;
             // anim must be set; the animation is drawn from these copied values, not from the
             // entity.
             anim.Position = this.Position;

@@ -86,8 +86,8 @@ namespace LivingDead
         Texture2D menuSelectorTex;
 
         //youdied/youwon screen textures
-        Texture2D drawYouDied;
-        Texture2D drawYouWon;
+        Texture2D youDiedTex;
+        Texture2D youWonTex;
 
         List<Animation> bloods;
 
@@ -199,8 +199,8 @@ namespace LivingDead
             pausedMenu = CMscreenContent.Load<Texture2D>("pauseMenu");
             menuSelectorTex = CMscreenContent.Load<Texture2D>("menuSelector");
 
-            drawYouDied = CMscreenContent.Load<Texture2D>("youdied");
-            drawYouWon = CMscreenContent.Load<Texture2D>("youwon");
+            youDiedTex = CMscreenContent.Load<Texture2D>("youdied");
+            youWonTex = CMscreenContent.Load<Texture2D>("youwon");
 
             zombieAniTexture = CMscreenContent.Load<Texture2D>("zombieSpriteSheet2");
             bossZombieAniTexture = CMscreenContent.Load<Texture2D>("boss");
@@ -729,11 +729,11 @@ namespace LivingDead
                 if (won == true)
                 {
 
-                    spriteBatch.Draw(drawYouWon, Vector2.Zero, Color.White);
+                    spriteBatch.Draw(youWonTex, Vector2.Zero, Color.White);
                 }
                 else
                 {
-                    spriteBatch.Draw(drawYouDied, Vector2.Zero, Color.White);
+                    spriteBatch.Draw(youDiedTex, Vector2.Zero, Color.White);
                 }
             }
 
@@ -1280,9 +1280,9 @@ namespace LivingDead
         {
             // Start and Back both toggle pause. pauseKeyDown makes it act once per press instead
             // of flipping every frame while held.
-            bool gamePadStart = gamePadState.Buttons.Start == ButtonState.Pressed || gamePadState.Buttons.Back == ButtonState.Pressed;
+            bool pauseKeyPressed = gamePadState.Buttons.Start == ButtonState.Pressed || gamePadState.Buttons.Back == ButtonState.Pressed;
 
-            if (!pauseKeyDown && gamePadStart)
+            if (!pauseKeyDown && pauseKeyPressed)
             {
 
                 if (!paused) paused = true;
@@ -1292,7 +1292,7 @@ namespace LivingDead
                 }
             }
 
-            pauseKeyDown = gamePadStart;
+            pauseKeyDown = pauseKeyPressed;
 
         }
 

@@ -18,10 +18,10 @@ namespace LivingDead
         Texture2D bac;
         public bool goBack = false, aUsed = false;
 
-        public CreditScreen(ContentManager SIscreenContent, EventHandler SIscreenEvent)
-            : base(SIscreenEvent)
+        public CreditScreen(ContentManager CscreenContent, EventHandler CscreenEvent)
+            : base(CscreenEvent)
         {
-            bac = SIscreenContent.Load<Texture2D>("credits");
+            bac = CscreenContent.Load<Texture2D>("credits");
         }
 
         public override void Update(GameTime gameTime)

@@ -33,15 +33,15 @@ namespace LivingDead
         private Texture2D bac;
 
         public bool gotoStorage = false;
-        bool drawdraw = false;
+        bool scoresLoaded = false;
 
         SaveGameData data;
 
-        public HighScoreScreen(ContentManager TscreenContent, EventHandler TScreenEvent)
-            : base(TScreenEvent)
+        public HighScoreScreen(ContentManager HSscreenContent, EventHandler HSscreenEvent)
+            : base(HSscreenEvent)
         {
-            bac = TscreenContent.Load<Texture2D>("highScores");
-            regArial = TscreenContent.Load<SpriteFont>("regArial");
+            bac = HSscreenContent.Load<Texture2D>("highScores");
+            regArial = HSscreenContent.Load<SpriteFont>("regArial");
         }
 
         public override void Update(GameTime gameTime)
@@ -71,7 +71,7 @@ namespace LivingDead
                 }
             }
 
-            // While a device is connected the save is loaded on every Update, and drawdraw
+            // While a device is connected the save is loaded on every Update, and scoresLoaded
             // switches Draw from the loading text to the values.
             if (device != null && device.IsConnected)
             {
@@ -82,7 +82,7 @@ namespace LivingDead
                 }
 
                 DoLoadGame(device);
-                drawdraw = true;
+                scoresLoaded = true;
             }
 
             previousState = currentState;
@@ -161,7 +161,7 @@ namespace LivingDead
             spriteBatch.DrawString(regArial, "Score", new Vector2(800, 460), Color.White);
             if (device != null)
             {
-                if (drawdraw == true)
+                if (scoresLoaded == true)
                 {
                     spriteBatch.DrawString(regArial, data.wave.ToString(), new Vector2(300, 260), Color.White);
                     spriteBatch.DrawString(regArial, data.kills.ToString(), new Vector2(500, 260), Color.White);

@@ -144,7 +144,7 @@ namespace LivingDead
         Texture2D deadBlackTex;
         Texture2D pausedMenu;
         Texture2D menuSelectorTex;
-        Texture2D drawYouDied;
+        Texture2D youDiedTex;
 
 
         //fire rates
@@ -225,7 +225,7 @@ namespace LivingDead
             deadBlackTex = MLscreenContent.Load<Texture2D>("deadBlack");
             pausedMenu = MLscreenContent.Load<Texture2D>("pauseMenu");
             menuSelectorTex = MLscreenContent.Load<Texture2D>("menuSelector");
-            drawYouDied = MLscreenContent.Load<Texture2D>("youdied");
+            youDiedTex = MLscreenContent.Load<Texture2D>("youdied");
             zombieAniTexture = MLscreenContent.Load<Texture2D>("zombieSpriteSheet2");
             bossZombieAniTexture = MLscreenContent.Load<Texture2D>("boss");
             aiTurretAniTexture = MLscreenContent.Load<Texture2D>("turretAni");
@@ -870,7 +870,7 @@ namespace LivingDead
             spriteBatch.Draw(deadBlackTex, new Rectangle(0, 0, deadBlackTex.Width, deadBlackTex.Height), new Color(255, 255, 255, MathHelper.Clamp(deadBlackValue, 0, 255)));
 
             if (dead)
-                spriteBatch.Draw(drawYouDied, Vector2.Zero, Color.White);
+                spriteBatch.Draw(youDiedTex, Vector2.Zero, Color.White);
 
 
             if (paused == true)

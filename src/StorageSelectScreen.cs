@@ -69,11 +69,11 @@ namespace LivingDead
         /// </summary>
         SaveGameData data = new SaveGameData();
 
-        public StorageSelectScreen(ContentManager TscreenContent, EventHandler TScreenEvent)
-            : base(TScreenEvent)
+        public StorageSelectScreen(ContentManager SSscreenContent, EventHandler SSscreenEvent)
+            : base(SSscreenEvent)
         {
-            bac = TscreenContent.Load<Texture2D>("storageScreen");
-            regArial = TscreenContent.Load<SpriteFont>("regArial");
+            bac = SSscreenContent.Load<Texture2D>("storageScreen");
+            regArial = SSscreenContent.Load<SpriteFont>("regArial");
 
         }
 
