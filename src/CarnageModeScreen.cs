@@ -436,7 +436,7 @@ namespace LivingDead
                     }
                     // Contact damage is applied on every frame of overlap, so standing among
                     // zombies drains health continuously.
-                    if (Vector2.Distance(zombies[i].Position, player.Position) <= 48)
+                    if (Vector2.Distance(zombies[i].Position, player.Position) <= playerRadius)
                     {
                         checkHumanCollision(i);
                     }
@@ -478,13 +478,13 @@ namespace LivingDead
                     // boss each bullet is tested once per frame.
                     for (int j = 0; j < bossLaserBullets.Count; ++j)
                     {
-                        if (Vector2.Distance(bossLaserBullets[j].Position, player.Position) <= 48)
+                        if (Vector2.Distance(bossLaserBullets[j].Position, player.Position) <= playerRadius)
                         {
                             BZcheckLaserHumanCollision(i, j);
                         }
                     }
 
-                    if (Vector2.Distance(bossZombies[i].Position, player.Position) <= 48)
+                    if (Vector2.Distance(bossZombies[i].Position, player.Position) <= playerRadius)
                     {
                         BZcheckHumanCollision(i);
                     }
@@ -1189,9 +1189,9 @@ namespace LivingDead
         }
 
         /// <summary>
-        /// The type roll is 0..3. It picks both the sprite-sheet row (type × 64 pixels, the frame
-        /// height) and the stats: speed drops and health rises from 100 to 2000. Type 0 does not
-        /// set damage and keeps the Zombie default.
+        /// The type roll is 0..3. It picks both the sprite-sheet row (type × zombieAniHeight) and
+        /// the stats: speed drops and health rises from 100 to 2000. Type 0 does not set damage
+        /// and keeps the Zombie default.
         /// </summary>
         public void spawnZombies()
         {
@@ -1208,13 +1208,13 @@ namespace LivingDead
                     zombieAnimation.Initialize(zombieAniTexture, playerPosition, 0, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
                     break;
                 case 1:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 64, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
                     break;
                 case 2:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 128, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 2 * zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
                     break;
                 case 3:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 192, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 3 * zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1, true);
                     break;
             }
 

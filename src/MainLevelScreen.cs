@@ -1304,20 +1304,20 @@ namespace LivingDead
 
             //randomize the zombie spawning and sprites
             zombieAnimation = new Animation();
-            // Each type picks a sprite-sheet row 64 pixels lower than the previous type.
+            // Each type picks a sprite-sheet row one frame height lower than the previous type.
             switch (type)
             {
                 case 0:
                     zombieAnimation.Initialize(zombieAniTexture, playerPosition, 0, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
                     break;
                 case 1:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 64, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
                     break;
                 case 2:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 128, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 2 * zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
                     break;
                 case 3:
-                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 192, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
+                    zombieAnimation.Initialize(zombieAniTexture, playerPosition, 3 * zombieAniHeight, zombieAniWidth, zombieAniHeight, zombieFrames, zombieFPS, 1f, true);
                     break;
             }
 
