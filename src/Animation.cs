@@ -27,7 +27,7 @@ namespace LivingDead
         int elapsedTime;
         int frameTime;
 
-        // Height of a single frame
+        // Width and height of a single frame
         public int FrameWidth;
         public int FrameHeight;
 
